@@ -67,9 +67,9 @@ namespace Adobe.SpectrumComponents.Controls
         /// Template parts cached by OnApplyTemplate; they stay null until the template has been
         /// applied, which is why later code checks them before use.
         /// </summary>
-        SpectrumButton2 primaryButton;
-        SpectrumButton2 secondaryButton;
-        SpectrumButton2 tertiaryButton;
+        SpectrumButton primaryButton;
+        SpectrumButton secondaryButton;
+        SpectrumButton tertiaryButton;
         ContentControl title;
         BitmapIcon icon;
         StackPanel panel;
@@ -140,9 +140,9 @@ namespace Adobe.SpectrumComponents.Controls
 
             // The `as` casts yield null for a missing or differently typed part instead of
             // throwing.
-            primaryButton = GetTemplateChild(PartButton1) as SpectrumButton2;
-            secondaryButton = GetTemplateChild(PartButton2) as SpectrumButton2;
-            tertiaryButton = GetTemplateChild(PartButton3) as SpectrumButton2;
+            primaryButton = GetTemplateChild(PartButton1) as SpectrumButton;
+            secondaryButton = GetTemplateChild(PartButton2) as SpectrumButton;
+            tertiaryButton = GetTemplateChild(PartButton3) as SpectrumButton;
             title = GetTemplateChild(PartTitle) as ContentControl;
             // The icon lives inside the title's own template, so the title's template is built
             // first and the icon can then be found by name among its descendants.

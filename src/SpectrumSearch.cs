@@ -53,6 +53,11 @@ namespace Adobe.SpectrumComponents.Controls
         private bool IsFocused { get; set; }
 
         /// <summary>
+        /// Whether keyboard focus selects all text; the constructor sets it to true.
+        /// </summary>
+        public bool WillSelectAllWhenFocused { get; set; }
+
+        /// <summary>
         /// The constructor of SpectrumSearchBox
         /// </summary>
         public SpectrumSearchBox()
@@ -239,6 +244,11 @@ namespace Adobe.SpectrumComponents.Controls
 
     sealed partial class SearchQuerySubmittedEventArgs
     {
+        /// <summary>
+        /// The submitted text, which may be empty.
+        /// </summary>
+        public string QueryText { get; }
+
         /// <summary>
         /// Holds the text as it was at the moment of submission.
         /// </summary>
