@@ -4,7 +4,7 @@
  * colours the overlay rectangle beside the dialog. It then collapses the button row if no button
  * has text and applies the look for the dialog's kind through OnTypeChanged. Changing Type also
  * runs OnTypeChanged, which does nothing until the title, icon and primary button have been found.
- * Theme and scale changes replace the whole Style from the shared resources, Escape hides the
+ * Theme and scale changes replace the whole Style from the shared resources, Escape hides the open
  * dialog, and opening it moves focus to the primary button.
  */
 using Windows.UI.Xaml;
@@ -182,16 +182,10 @@ namespace Adobe.SpectrumComponents.Controls
                 contentPresenter.Margin = new Thickness(0);
             }
 
+            Opened -= OnDialogOpenend;
             Opened += OnDialogOpenend;
-            // The handler sits on the current window's CoreWindow, so Escape hides the dialog
-            // whichever element has keyboard focus.
-            Window.Current.CoreWindow.KeyDown += (CoreWindow sender, KeyEventArgs args) => 
-            { 
-                if(args.VirtualKey == VirtualKey.Escape)
-                {
-                    Hide();
-                }
-            };
+            Closed -= OnDialogClosed;
+            Closed += OnDialogClosed;
 
             // A Type set before the template existed made OnTypeChanged return early, so its look
             // is applied here once the parts are known.
@@ -200,10 +194,28 @@ namespace Adobe.SpectrumComponents.Controls
 
         void OnDialogOpenend(ContentDialog sender, ContentDialogOpenedEventArgs args)
         {
+            // While the dialog is open the handler sits on the current window's CoreWindow, so
+            // Escape hides the dialog whichever element has keyboard focus.
+            Window.Current.CoreWindow.KeyDown += OnCoreWindowKeyDown;
+
             if (primaryButton != null)
             {
                 // Gives the primary button keyboard focus when the dialog opens.
                 primaryButton.Focus(FocusState.Programmatic);
+            }
+        }
+
+        void OnDialogClosed(ContentDialog sender, ContentDialogClosedEventArgs args)
+        {
+            // Removed on close, so the window holds no closed dialog and does not hide it again.
+            Window.Current.CoreWindow.KeyDown -= OnCoreWindowKeyDown;
+        }
+
+        void OnCoreWindowKeyDown(CoreWindow sender, KeyEventArgs args)
+        { 
+            if(args.VirtualKey == VirtualKey.Escape)
+            {
+                Hide();
             }
         }
 

@@ -209,7 +209,9 @@ namespace Adobe.SpectrumComponents.Controls
             this.dummyTextBlock = this.GetTemplateChild("DummyTextBlock") as TextBlock;
             this.contentElement = this.GetTemplateChild("ContentElement") as ScrollViewer;
             // Enter handling is wired here rather than in the constructor, next to the button
-            // handlers that need the template parts.
+            // handlers that need the template parts; removing it first keeps one handler when a
+            // Style swap applies a new template.
+            this.KeyDown -= this.OnEnterKeyPressed;
             this.KeyDown += this.OnEnterKeyPressed;
             this.deleteButton.Click += OnDeleteButtonClick;
             this.queryButton.Click += OnQueryButtonClick;
