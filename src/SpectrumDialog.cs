@@ -182,8 +182,8 @@ namespace Adobe.SpectrumComponents.Controls
                 contentPresenter.Margin = new Thickness(0);
             }
 
-            Opened -= OnDialogOpenend;
-            Opened += OnDialogOpenend;
+            Opened -= OnDialogOpened;
+            Opened += OnDialogOpened;
             Closed -= OnDialogClosed;
             Closed += OnDialogClosed;
 
@@ -192,7 +192,7 @@ namespace Adobe.SpectrumComponents.Controls
             OnTypeChanged();
         }
 
-        void OnDialogOpenend(ContentDialog sender, ContentDialogOpenedEventArgs args)
+        void OnDialogOpened(ContentDialog sender, ContentDialogOpenedEventArgs args)
         {
             // While the dialog is open the handler sits on the current window's CoreWindow, so
             // Escape hides the dialog whichever element has keyboard focus.
